@@ -1,0 +1,39 @@
+using System.Drawing;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Runtime.Versioning;
+using System.Security;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.Windows.Forms.VisualStyles;
+using System.Xml.Serialization;
+using System.Xml.XPath;
+using Microsoft.VisualC;
+using GameProjectTexture;
+
+namespace std
+{
+	/// <summary>
+	/// The sequential layout with a fixed size of 32 bytes must stay unchanged for native code that
+	/// uses this struct.
+	/// </summary>
+	[NativeCppClass]
+	[MiscellaneousBits(64)]
+	[DebugInfoInPDB]
+	[UnsafeValueType]
+	[StructLayout(LayoutKind.Sequential, Size=32)]
+	internal struct NativeBuffer
+	{
+		/// <summary>
+		/// This only passes the pointer to Module1.abt and does nothing else with the buffer.
+		/// </summary>
+		[SpecialName]
+		public static unsafe void ReleaseBuffer(NativeBuffer* buffer)
+		{
+            Module1.abt(buffer);
+		}
+	}
+}
