@@ -290,6 +290,9 @@ namespace GameProjectTexture
 		/// </summary>
 		private void Form1_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
 		{
+            // An input key, so that the arrows do not move the focus onto a button (STOP in play),
+            // which would then take the keys that follow.
+            e.IsInputKey = true;
             Module1.State = this.m_pDisplay.inputSpecialKey(e.KeyValue);
 		}
 
@@ -449,8 +452,10 @@ namespace GameProjectTexture
 				this.timer2.Enabled = false;
 				this.timer3.Enabled = true;
 			}
-			// The form is activated again on every tick.
+			// The form is activated and focused again on every tick: under Mono a hidden button
+			// that had the focus keeps it, and then the keys never reach Form1_PreviewKeyDown.
 			base.Activate();
+			this.Focus();
 		}
 
 		private void timer1_Tick(object sender, EventArgs e)
@@ -470,6 +475,60 @@ namespace GameProjectTexture
 				this.timer3.Enabled = false;
 				this.timer2.Enabled = true;
 			}
+		}
+
+		/// <summary>
+		/// START leaves the title for the stage select.
+		/// </summary>
+		private void button1_Click(object sender, EventArgs e)
+		{
+			Module1.State = 1;
+		}
+
+		/// <summary>
+		/// END closes the window.
+		/// </summary>
+		private void button2_Click(object sender, EventArgs e)
+		{
+			base.Close();
+		}
+
+		/// <summary>
+		/// STOP pauses the play: the clock stops and the pause menu is shown.
+		/// </summary>
+		private void OnStop(object sender, EventArgs e)
+		{
+			this.timer1.Enabled = false;
+			Module1.State = 6;
+			this.showPauseMenu(true);
+		}
+
+		private void RESTART_Click(object sender, EventArgs e)
+		{
+			Module1.State = 3;
+			this.showPauseMenu(false);
+		}
+
+		private void RETRY_Click(object sender, EventArgs e)
+		{
+			Module1.State = 2;
+			this.showPauseMenu(false);
+		}
+
+		private void ToSTAGE_Click(object sender, EventArgs e)
+		{
+			Module1.State = 1;
+			this.showPauseMenu(false);
+		}
+
+		private void showPauseMenu(bool shown)
+		{
+			this.RESTART.Visible = shown;
+			this.RESTART.Enabled = shown;
+			this.RETRY.Visible = shown;
+			this.RETRY.Enabled = shown;
+			this.ToSTAGE.Visible = shown;
+			this.ToSTAGE.Enabled = shown;
 		}
 
 		/// <summary>
