@@ -91,7 +91,7 @@ internal partial class ROpenGL
 		controls["StageNumber"].Text = "STAGE NUMBER　：　" + this.worldNum + "-" + this.stageNum;
 		controls["HighScore"].Text = "HIGH SCORE　：　" + this.highScore;
 		controls["TargetScore"].Text = "TARGET SCORE　：　" + this.targetScore;
-		controls["Life"].Text = "LIFE　：　" + this.life;
+		controls["Life"].Text = "LIFE　：　" + this.dragonLife;
 		controls["panel3"].Controls["label1"].Text = "TIME　：　" + (this.limitTime - this.clearTime);
 		controls["panel3"].Controls["label1"].Visible = true;
 		foreach (string name in new string[] { "StageNumber", "HighScore", "TargetScore", "Life", "panel3" })

@@ -82,7 +82,7 @@ namespace GameProjectTexture.Tests
 			{
 				game.Start(4);
 				game.Tick(5);
-				Assert.Equal(2, game.Display.dragonLife);
+				Assert.Equal("LIFE　：　2", game.Control("Life").Text);
 				Assert.Equal(3, game.Get("dragonX"));
 				Assert.Equal(5, game.Get("dragonY"));
 				Assert.Equal(3, Module1.State);
