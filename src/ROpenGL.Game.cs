@@ -22,6 +22,18 @@ internal partial class ROpenGL
 
 	private static readonly int[] targetScores = new int[] { 600, 600, 500, 500 };
 
+	// Half side and colour of the cells '#', 'o', 'O', 'G', '^' and 'B': walls grey, small coins
+	// yellow, the big coin orange, the goal green, spikes red, the boss purple.
+	private static readonly double[][] looks = new double[][]
+	{
+		new double[] { 0.5, 0.4, 0.4, 0.4 },
+		new double[] { 0.15, 1.0, 0.85, 0.0 },
+		new double[] { 0.3, 1.0, 0.5, 0.0 },
+		new double[] { 0.45, 0.2, 0.8, 0.2 },
+		new double[] { 0.35, 0.9, 0.1, 0.1 },
+		new double[] { 0.45, 0.6, 0.2, 0.8 }
+	};
+
 	// Kept while the program runs.
 	private readonly int[] highScores = new int[4];
 
@@ -330,8 +342,7 @@ internal partial class ROpenGL
 	}
 
 	/// <summary>
-	/// The board turned about its centre (3,3): walls grey, small coins yellow, the big coin
-	/// orange, the goal green, spikes red, the boss purple and the dragon blue.
+	/// The board turned about its centre (3,3), with the dragon in blue.
 	/// </summary>
 	private void drawBoard()
 	{
@@ -346,15 +357,7 @@ internal partial class ROpenGL
 				int kind = "#oOG^B".IndexOf(this.cells[x, y]);
 				if (kind >= 0)
 				{
-					double[] look = new double[][]
-					{
-						new double[] { 0.5, 0.4, 0.4, 0.4 },
-						new double[] { 0.15, 1.0, 0.85, 0.0 },
-						new double[] { 0.3, 1.0, 0.5, 0.0 },
-						new double[] { 0.45, 0.2, 0.8, 0.2 },
-						new double[] { 0.35, 0.9, 0.1, 0.1 },
-						new double[] { 0.45, 0.6, 0.2, 0.8 }
-					}[kind];
+					double[] look = looks[kind];
 					this.square(x, y, look[0], 0.0, look[1], look[2], look[3]);
 				}
 			}
