@@ -422,7 +422,7 @@ namespace GameProjectTexture
 				this.button2.Visible = false;
 				this.button2.Enabled = false;
 			}
-            else if (this.m_pDisplay.paintWindow(Module1.State) == 9)
+            else if (Module1.State == 9)
 			{
 				this.STOP.Visible = false;
 				this.STOP.Enabled = false;
@@ -431,7 +431,7 @@ namespace GameProjectTexture
 				this.button2.Enabled = true;
 				this.button2.Visible = true;
 			}
-            else if (this.m_pDisplay.paintWindow(Module1.State) == 13)
+            else if (Module1.State == 13)
 			{
 				this.STOP.Enabled = false;
 				this.STOP.Visible = false;
@@ -440,7 +440,7 @@ namespace GameProjectTexture
 				this.button2.Visible = false;
 				this.button2.Enabled = false;
 			}
-            else if (this.m_pDisplay.paintWindow(Module1.State) == 15)
+            else if (Module1.State == 15)
 			{
 				this.STOP.Enabled = false;
 				this.STOP.Visible = false;
