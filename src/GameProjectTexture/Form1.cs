@@ -1,17 +1,8 @@
 using System;
 using System.ComponentModel;
-using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using System.Runtime.Versioning;
-using System.Security.Permissions;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
-using System.Windows.Forms.VisualStyles;
-using System.Xml.Serialization;
-using System.Xml.XPath;
-using std;
 
 namespace GameProjectTexture
 {

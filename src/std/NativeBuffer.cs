@@ -1,16 +1,5 @@
-using System.Drawing;
-using System.Runtime;
 using System.Runtime.CompilerServices;
-using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using System.Runtime.Versioning;
-using System.Security;
-using System.Security.Permissions;
-using System.Windows.Forms;
-using System.Windows.Forms.Design;
-using System.Windows.Forms.VisualStyles;
-using System.Xml.Serialization;
-using System.Xml.XPath;
 using Microsoft.VisualC;
 using GameProjectTexture;
 
