@@ -88,15 +88,13 @@ internal partial class ROpenGL : IDisposable
 	public unsafe void detach_GL()
 	{
 		GameProjectTexture.Module1.wglMakeCurrent(0, 0);
-		HGLRC__* hGLRC__ = this.hglrc;
-		if (hGLRC__ != null)
+		if (this.hglrc != null)
 		{
-			GameProjectTexture.Module1.wglDeleteContext(hGLRC__);
+			GameProjectTexture.Module1.wglDeleteContext(this.hglrc);
 		}
-		HDC__* hDC__ = this.hdc;
-		if (hDC__ != null)
+		if (this.hdc != null)
 		{
-			GameProjectTexture.Module1.ReleaseDC(this.hWnd, hDC__);
+			GameProjectTexture.Module1.ReleaseDC(this.hWnd, this.hdc);
 		}
 	}
 
@@ -157,7 +155,7 @@ internal partial class ROpenGL : IDisposable
 		GameProjectTexture.Module1.glEnable(2929u);
 		GameProjectTexture.Module1.glMatrixMode(5889u);
 		GameProjectTexture.Module1.glLoadIdentity();
-		GameProjectTexture.Module1.gluPerspective(30.0, (double)width / (double)height, 1.0, 150.0);
+		GameProjectTexture.Module1.gluPerspective(30.0, (double)width / height, 1.0, 150.0);
 		GameProjectTexture.Module1.gluLookAt(0.0, 1.0, 0.0, 0.0, 1.0, -1.0, 0.0, 1.0, 0.0);
 	}
 

@@ -60,11 +60,10 @@ namespace GameProjectTexture
 			try
 			{
                 this.InitializeComponent();
-                ROpenGL m_pDisplay = new ROpenGL();
-				this.m_pDisplay = m_pDisplay;
+				this.m_pDisplay = new ROpenGL();
 				// This result decides whether detach_GL runs on dispose and whether OnResize
 				// repaints.
-				this.OpenGLRunning = m_pDisplay.attach_GL(this.GL_View);
+				this.OpenGLRunning = this.m_pDisplay.attach_GL(this.GL_View);
 				flag = true;
 			}
 			finally
@@ -87,15 +86,13 @@ namespace GameProjectTexture
 				this.m_pDisplay.detach_GL();
 			}
 			this.timer1.Enabled = false;
-			IDisposable pDisplay = this.m_pDisplay;
-			if (pDisplay != null)
+			if (this.m_pDisplay != null)
 			{
-				pDisplay.Dispose();
+				this.m_pDisplay.Dispose();
 			}
-			IContainer container = this.components;
-			if (container != null)
+			if (this.components != null)
 			{
-				container.Dispose();
+				this.components.Dispose();
 			}
 		}
 
