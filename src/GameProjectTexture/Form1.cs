@@ -51,12 +51,12 @@ namespace GameProjectTexture
 		private bool OpenGLRunning;
 
 		/// <summary>
-		/// If InitializeComponent or attach_GL throws, flag stays false and the finally block
+		/// If InitializeComponent or attach_GL throws, constructed stays false and the finally block
 		/// disposes the base form before the exception propagates.
 		/// </summary>
 		public Form1()
 		{
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
                 this.InitializeComponent();
@@ -64,11 +64,11 @@ namespace GameProjectTexture
 				// This result decides whether detach_GL runs on dispose and whether OnResize
 				// repaints.
 				this.OpenGLRunning = this.m_pDisplay.attach_GL(this.GL_View);
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}

@@ -58,7 +58,7 @@ namespace GameProjectTexture
 		/// <summary>
 		/// Releases the buffer: its 32 bytes are cleared.
 		/// </summary>
-		public static void abt(NativeBuffer* buffer)
+		public static void releaseBuffer(NativeBuffer* buffer)
 		{
 			byte* bytes = (byte*)buffer;
 			for (int i = 0; i < sizeof(NativeBuffer); i++)

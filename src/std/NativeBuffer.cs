@@ -17,12 +17,12 @@ namespace std
 	internal struct NativeBuffer
 	{
 		/// <summary>
-		/// This only passes the pointer to Module1.abt and does nothing else with the buffer.
+		/// This only passes the pointer to Module1.releaseBuffer and does nothing else with the buffer.
 		/// </summary>
 		[SpecialName]
 		public static unsafe void ReleaseBuffer(NativeBuffer* buffer)
 		{
-            Module1.abt(buffer);
+            Module1.releaseBuffer(buffer);
 		}
 	}
 }
