@@ -35,7 +35,7 @@ internal partial class ROpenGL
 	};
 
 	// Kept while the program runs.
-	private readonly int[] highScores = new int[4];
+	private readonly int[] highScores = new int[maps.Length];
 
 	// The board of the stage being played, [x, y] with x 0 at the left and y 0 at the bottom.
 	private readonly char[,] cells = new char[7, 7];
@@ -141,7 +141,7 @@ internal partial class ROpenGL
 		}
 		else if (state == 1 && (key == 39 || key == 40))
 		{
-			this.num = Math.Min(Math.Min(this.clearNum + 1, 4), this.num + 1);
+			this.num = Math.Min(Math.Min(this.clearNum + 1, maps.Length), this.num + 1);
 		}
 		else if (state == 3 && (key == 37 || key == 39))
 		{
@@ -153,7 +153,7 @@ internal partial class ROpenGL
 		}
 		else if (key == 13 && state == 14)
 		{
-			return (this.num == 4 && this.total >= this.targetScore) ? 16 : 1;
+			return (this.num == maps.Length && this.total >= this.targetScore) ? 16 : 1;
 		}
 		else if (key == 13 && (state == 16 || state == 8))
 		{
@@ -191,7 +191,7 @@ internal partial class ROpenGL
 			this.drawText(5.3, 2.3, "END");
 			break;
 		case 1:
-			for (int i = 1; i <= 4; i++)
+			for (int i = 1; i <= maps.Length; i++)
 			{
 				double x = 2.0 * i - 2.0;
 				double grey = (i > this.clearNum + 1) ? 0.6 : 0.9;
