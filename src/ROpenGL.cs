@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using GameProjectTexture;
 
@@ -208,7 +207,7 @@ internal partial class ROpenGL : IDisposable
 	/// Only managed cleanup happens here. The GL handles are released by detach_GL, which the form
 	/// calls.
 	/// </summary>
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	protected virtual void Dispose(bool disposing)
 	{
 		if (disposing)
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace GameProjectTexture
@@ -524,7 +523,7 @@ namespace GameProjectTexture
 		/// throws.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
 			{
