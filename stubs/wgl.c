@@ -62,7 +62,7 @@ int ChoosePixelFormat(DC *dc, const PFD *pfd)
 	glXGetConfig(display, dc->visual, GLX_RGBA, &rgba);
 	glXGetConfig(display, dc->visual, GLX_DOUBLEBUFFER, &doublebuffer);
 	glXGetConfig(display, dc->visual, GLX_DEPTH_SIZE, &depth);
-	/* dwFlags bit 1 is PFD_DOUBLEBUFFER; iPixelType 0 is PFD_TYPE_RGBA. */
+	/* dwFlags & 1 is PFD_DOUBLEBUFFER; iPixelType 0 is PFD_TYPE_RGBA. */
 	return gl && rgba == (pfd->iPixelType == 0) && (doublebuffer || !(pfd->dwFlags & 1))
 		&& depth >= pfd->cDepthBits;
 }
